@@ -364,9 +364,7 @@ public class Buttons : MonoBehaviour
 			float t = 0.0f;
 			while(t < 0.5f)
 			{
-				// The scale is lerped from panel 0's scale but written to the chosen panel, so the
-				// chosen panel follows panel 0's size.
-				UIManager.instance.UIPanels[panel].transform.localScale = Vector3.Lerp(UIManager.instance.UIPanels[0].transform.localScale, Vector3.zero, t / 0.5f);
+				UIManager.instance.UIPanels[panel].transform.localScale = Vector3.Lerp(UIManager.instance.UIPanels[panel].transform.localScale, Vector3.zero, t / 0.5f);
 				yield return null;
 				t += Time.deltaTime;
 			}
@@ -444,7 +442,7 @@ public class Buttons : MonoBehaviour
 		GameManager.instance.transition[1].gameObject.SetActive(true);
 		GameManager.instance.transition[1].Play();
 
-		if(AudioManager.instance.audio.volume == 1.0f)
+		if(AudioManager.instance.audio.volume > 0.0f)
 		{
 			AudioManager.instance.StartCoroutine("FadeMusic");
 		}
