@@ -120,7 +120,7 @@ static class Program {
 			break;
 		case "show":
 			if (a.Length > 1)
-				ShowObject(a[1]);
+				ShowObject(string.Join(" ", a, 1, a.Length - 1));
 			else
 				Show();
 			break;
@@ -335,7 +335,7 @@ static class Program {
 				+ (ScoreManager.instance != null ? " timer " + F(ScoreManager.instance.timer) + " tracking=" + ScoreManager.instance.trackTime : ""));
 
 		Camera cam = Camera.main;
-		EngineHost.Print(cam != null ? "camera: at " + cam.transform.position + " size " + F(cam.orthographicSize) : "camera: none");
+		EngineHost.Print(cam != null ? "camera: at " + cam.transform.position + " size " + F(cam.orthographicSize) + " background " + ColorName(cam.backgroundColor) : "camera: none");
 
 		if (AudioManager.instance != null) {
 			AudioSource music = AudioManager.instance.audio;
@@ -361,6 +361,8 @@ static class Program {
 			return "white";
 		if (c == Color.grey)
 			return "grey";
+		if (c == Color.black)
+			return "black";
 		return c.ToString();
 	}
 
@@ -377,7 +379,7 @@ static class Program {
 			return;
 		}
 		EngineHost.Print(name + ": at " + go.transform.position + " local " + go.transform.localPosition + " scale " + go.transform.localScale
-			+ " activeSelf=" + go.activeSelf + " activeInHierarchy=" + go.activeInHierarchy
+			+ " rotation " + go.transform.eulerAngles + " activeSelf=" + go.activeSelf + " activeInHierarchy=" + go.activeInHierarchy
 			+ (go.transform.parent != null ? " parent " + go.transform.parent.name : ""));
 		List<string> parts = new List<string>();
 		foreach (Component c in go.GetComponents<Component>()) {
@@ -386,8 +388,12 @@ static class Program {
 				state = ((Behaviour)c).enabled ? "" : " (disabled)";
 			else if (c is Collider)
 				state = ((Collider)c).enabled ? "" : " (disabled)";
-			else if (c is Renderer)
-				state = ((Renderer)c).enabled ? "" : " (disabled)";
+			else if (c is Renderer) {
+				Material m = ((Renderer)c).material;
+				state = (((Renderer)c).enabled ? "" : " (disabled)") + " material " + m.name + (m.mainTexture != null ? " texture " + m.mainTexture.name : "");
+			}
+			if (c is Camera)
+				state += " background " + ColorName(((Camera)c).backgroundColor);
 			parts.Add(c.GetType().Name + state);
 		}
 		EngineHost.Print("  components: " + string.Join(", ", parts));
