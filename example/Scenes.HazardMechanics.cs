@@ -247,9 +247,10 @@ static partial class Scenes {
 	}
 
 	// Level21: the lava (trigger, sound, two alternating textures) waits below the ground, rises after
-	// 2.5 s, kills the hero it reaches and drops back to rise again.
+	// 2.5 s, kills the hero it reaches and drops back to rise again. It is deep enough to cover the
+	// ground still when it stops at its top (y 23); the end of the ground behind the spawn stays clear.
 	static void HazardRisingLava() {
-		GameObject lava = LevelBox("RisingLava", "Untagged", Vector3.zero, 15f, -8f, 50f, 10f, true);
+		GameObject lava = LevelBox("RisingLava", "Untagged", Vector3.zero, 23f, -33f, 50f, 60f, true);
 		lava.AddComponent<AudioSource>();
 		lava.AddComponent<Renderer>();
 		Texture2D first = new Texture2D(), second = new Texture2D();

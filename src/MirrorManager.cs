@@ -377,9 +377,7 @@ public class MirrorManager : MonoBehaviour {
                 break;
 
             case 4:
-                // Only coins[4] is hidden here; coins[5] stays active, just as stages 2 and 3 hid
-                // only one coin each.
-                coins[4].SetActive(false);
+                coins[5].SetActive(false);
                 if (!PlayerController.instance.plumber) PlayerController.instance.animator.SetInteger("Animation", 3);
                 else PlayerController.instance.animator.SetInteger("Animation", 33);
                 PlayerController.instance.canControl = false;

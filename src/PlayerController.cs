@@ -588,8 +588,8 @@ public class PlayerController : MonoBehaviour {
 			    }
 			}
 			
-			// Input is ignored while wallJumpingRight is set, so the jump impulse is not
-			// cancelled.
+			// Input back toward the wall is ignored during a wall jump (wallJumpingRight or
+			// wallJumpingLeft), so the jump impulse is not cancelled.
 			if (h < -0.01f && !wallJumpingRight) {
 				isMoving = true;
 			    if (!wallClimb) {
@@ -648,7 +648,7 @@ public class PlayerController : MonoBehaviour {
 				}
 			}
 
-			if (h > 0.01f && !wallJumpingRight) {
+			if (h > 0.01f && !wallJumpingLeft) {
 			    isMoving = true;
 			    if (!wallClimb) {
 				    direction = new Vector3 (-h, 0, 0);

@@ -60,7 +60,7 @@ public class RisingLava : MonoBehaviour
 		
 		// Once the lava reaches y 23 it stops and its sound fades out over 6 s.
 		if(_transform.position.y >= 23f && canMove){
-			StartCoroutine(FadeAudio(6f));
+			StartCoroutine("FadeAudio", 6f);
 			canMove = false;
 		}
 	}

@@ -65,10 +65,10 @@ public class HazardTests {
 	[Fact]
 	public void Level21LavaRisesKillsAndDropsBack() {
 		string[] shows = Shows(Play.Run(ToLevel + "26\nwait 2\nshow RisingLava\nwait 2\nshow RisingLava\nwait 1.6\nshow\nshow RisingLava\n"));
-		Assert.Equal(-8f, Y(shows[1], "RisingLava"));
-		Assert.True(Y(shows[2], "RisingLava") > -7f);
+		Assert.Equal(-33f, Y(shows[1], "RisingLava"));
+		Assert.True(Y(shows[2], "RisingLava") > -32f);
 		Assert.Contains("animation 24 canControl=False", shows[3]);
-		Assert.Equal(-8f, Y(shows[4], "RisingLava"));
+		Assert.Equal(-33f, Y(shows[4], "RisingLava"));
 	}
 
 	[Fact]
