@@ -392,8 +392,11 @@ static class Program {
 				Material m = ((Renderer)c).material;
 				state = (((Renderer)c).enabled ? "" : " (disabled)") + " material " + m.name + (m.mainTexture != null ? " texture " + m.mainTexture.name : "");
 			}
-			if (c is Camera)
-				state += " background " + ColorName(((Camera)c).backgroundColor);
+			if (c is Camera) {
+				Camera cam = (Camera)c;
+				state += " background " + ColorName(cam.backgroundColor) + " size " + F(cam.orthographicSize)
+					+ " rect (" + F(cam.rect.x) + ", " + F(cam.rect.y) + ", " + F(cam.rect.width) + ", " + F(cam.rect.height) + ")";
+			}
 			parts.Add(c.GetType().Name + state);
 		}
 		EngineHost.Print("  components: " + string.Join(", ", parts));

@@ -137,10 +137,12 @@ public class MovementTests {
 	}
 
 	[Fact]
-	public void Level19ZoomTriggerHalvesPixelsPerUnitWhileInside() {
-		string[] shows = Shows(Play.Run(ToLevel + "23\nwait 2\nshow\ntouch 1.9 800 320\nshow\ntouch 1 800 320\nshow\n"));
-		Assert.Contains("size 6.40", shows[1]);
-		Assert.Contains("size 12.80", shows[2]);
-		Assert.Contains("size 6.40", shows[3]);
+	public void Level19ZoomTriggerHalvesPixelsPerUnitWhileInsideAndTheViewportFollowsItsMarkers() {
+		string[] shows = Shows(Play.Run(ToLevel + "23\nwait 2\nshow\nshow ViewportCamera\ntouch 1.9 800 320\nshow\nshow ViewportCamera\ntouch 1 800 320\nshow\n"));
+		Assert.Contains("camera: at (0.00, 0.75, 10.00) size 6.40", shows[1]);
+		Assert.Contains("size 0.23 rect (0.40, 0.44, 0.21, 0.23)", shows[2]);
+		Assert.Contains("size 12.80", shows[3]);
+		Assert.Contains("size 0.12 rect (0.20, 0.47, 0.10, 0.12)", shows[4]);
+		Assert.Contains("size 6.40", shows[5]);
 	}
 }

@@ -27,7 +27,6 @@ namespace UnityEngine {
 		public void SetInteger(string name, int value) { parameters[name] = value; }
 		public int GetInteger(string name) { return parameters.ContainsKey(name) ? (int)parameters[name] : 0; }
 		public void SetBool(string name, bool value) { parameters[name] = value; }
-		public bool GetBool(string name) { return parameters.ContainsKey(name) && (bool)parameters[name]; }
 	}
 
 	public class Animation : Behaviour {
@@ -43,7 +42,6 @@ namespace UnityEngine {
 		public bool enableEmission { get; set; } = true;
 		public bool isPlaying { get; private set; }
 		public void Play() { isPlaying = true; }
-		public void Stop() { isPlaying = false; }
 	}
 
 	public class AudioClip : Object {

@@ -31,12 +31,6 @@ namespace UnityEngine {
 				go.transform.root.gameObject.keep = true;
 		}
 
-		public static Object Instantiate(Object original) {
-			GameObject go = original is Component ? ((Component)original).gameObject : (GameObject)original;
-			Transform t = go.transform;
-			return Instantiate(original, t.position, t.rotation);
-		}
-
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) {
 			GameObject source = original is Component ? ((Component)original).gameObject : (GameObject)original;
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>();
@@ -126,7 +120,6 @@ namespace UnityEngine {
 			invokes.Add(c);
 		}
 		public void CancelInvoke(string methodName) { invokes.RemoveAll(c => c.name == methodName); }
-		public void CancelInvoke() { invokes.Clear(); }
 	}
 
 	public class GameObject : Object {
@@ -144,10 +137,8 @@ namespace UnityEngine {
 		}
 
 		public Transform transform { get { return ownTransform; } }
-		public GameObject gameObject { get { return this; } }
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public Collider collider { get { return GetComponent<Collider>(); } }
-		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
 		public string tag { get { return ownTag; } set { ownTag = value; } }
 		public int layer { get; set; }
 		public bool activeSelf { get { return selfActive; } }
@@ -274,8 +265,6 @@ namespace UnityEngine {
 			get { return parentTransform == null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale); }
 		}
 		public Vector3 right { get { return rotation * Vector3.right; } }
-		public Vector3 up { get { return rotation * Vector3.up; } }
-		public Vector3 forward { get { return rotation * Vector3.forward; } }
 
 		public Vector3 TransformPoint(Vector3 point) {
 			Vector3 p = localPosition + localRotation * Vector3.Scale(localScale, point);

@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 
 namespace UnityEngine {
-
 	public enum CollisionFlags {
 		None = 0,
 		Sides = 1,
@@ -30,8 +29,6 @@ namespace UnityEngine {
 		public Vector3 point;
 		public float distance;
 		public Vector3 normal;
-		public Transform transform { get { return collider != null ? collider.transform : null; } }
-		public Rigidbody rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
 	}
 
 	public class ControllerColliderHit {
@@ -43,7 +40,6 @@ namespace UnityEngine {
 		public float moveLength;
 		public GameObject gameObject { get { return collider.gameObject; } }
 		public Transform transform { get { return collider.transform; } }
-		public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
 	}
 
 	public class Collision {
@@ -51,7 +47,6 @@ namespace UnityEngine {
 		public Rigidbody rigidbody;
 		public Vector3 relativeVelocity;
 		public GameObject gameObject { get { return collider.gameObject; } }
-		public Transform transform { get { return collider.transform; } }
 	}
 
 	public class Collider : Component {
@@ -330,10 +325,6 @@ namespace UnityEngine {
 				ignoredLayers.Add(LayerKey(layer1, layer2));
 			else
 				ignoredLayers.Remove(LayerKey(layer1, layer2));
-		}
-
-		public static bool GetIgnoreLayerCollision(int layer1, int layer2) {
-			return ignoredLayers.Contains(LayerKey(layer1, layer2));
 		}
 
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo) {
