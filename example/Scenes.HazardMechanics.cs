@@ -42,20 +42,6 @@ static partial class Scenes {
 		}
 	}
 
-	// Top of the ground under a point of the path (0 where there is none).
-	static float HazardGround(float along) {
-		float top = float.NegativeInfinity;
-		foreach (GameObject go in EngineHost.SceneObjects) {
-			Collider c = go.GetComponent<Collider>();
-			if (go.tag != "Ground" || c == null)
-				continue;
-			Bounds b = c.bounds;
-			if (b.min.x <= -along && b.max.x >= -along && b.max.y > top)
-				top = b.max.y;
-		}
-		return float.IsNegativeInfinity(top) ? 0f : top;
-	}
-
 	static GameObject HazardCamera() {
 		foreach (GameObject go in EngineHost.SceneObjects)
 			if (go.name == "Main Camera" && go.tag == "MainCamera")
@@ -80,7 +66,7 @@ static partial class Scenes {
 	// A colour trigger standing on the path: the block (tag, renderer) with child 0, the trigger the
 	// hero walks into (same tag), whose parent the colour managers recolour.
 	static GameObject HazardColorTrigger(string name, string tag, float along, Material material) {
-		GameObject block = Make(name, null, -along, HazardGround(along) + 0.5f);
+		GameObject block = Make(name, null, -along, GroundTop(along) + 0.5f);
 		block.tag = tag;
 		block.AddComponent<SpriteRenderer>().material = material;
 		GameObject touch = Make(name + "_Touch", block.transform, 0f, 0.5f);
@@ -165,7 +151,7 @@ static partial class Scenes {
 		colors.spikeWalls = new GameObject[3];
 		float[] wallAt = { -12f, -3f, -4.5f };
 		for (int i = 0; i < 3; i++) {
-			GameObject wall = LevelBox("SpikeWall_" + i, "Death", Vector3.zero, wallAt[i], HazardGround(wallAt[i]) + 1.5f, 0.5f, 3f, true);
+			GameObject wall = LevelBox("SpikeWall_" + i, "Death", Vector3.zero, wallAt[i], GroundTop(wallAt[i]) + 1.5f, 0.5f, 3f, true);
 			wall.transform.localEulerAngles = new Vector3(0f, 180f, 0f);
 			wall.AddComponent<SpriteRenderer>();
 			wall.AddComponent<SpikeWall>();
@@ -184,7 +170,7 @@ static partial class Scenes {
 	// Level11, Hallow_5: FireBlock starts no schedule here, so the fireball (over the path, above the
 	// hero's head, in its fire trigger) stays put and spins.
 	static void HazardStillFireball() {
-		float top = HazardGround(3f);
+		float top = GroundTop(3f);
 		HazardFireball(3f, top + 2.6f).AddComponent<FireBlock>();
 		LevelBox("FireTrigger", "Untagged", Vector3.zero, 3f, top + 2.6f, 1.5f, 1.5f, true);
 		LevelBox("HiddenTrigger", "Untagged", Vector3.zero, 5f, top + 2.6f, 1.5f, 1.5f, true);
@@ -193,7 +179,7 @@ static partial class Scenes {
 	// Level22, Level23: a fireball (Rigidbody) in a fire trigger under the path launches up through the
 	// ground on its schedule and falls back into it; a pillar over the path drops fast and rises slowly.
 	static void HazardFireballs() {
-		float top = HazardGround(2.5f);
+		float top = GroundTop(2.5f);
 		GameObject fire = HazardFireball(2.5f, top - 2.5f);
 		fire.AddComponent<Rigidbody>();
 		FireBlock block = fire.AddComponent<FireBlock>();
@@ -204,7 +190,7 @@ static partial class Scenes {
 		// falls on until its next launch.
 		LevelBox("FireTrigger", "Untagged", Vector3.zero, 2.5f, top - 10f, 1.5f, 20f, true);
 
-		float at = 8f, floor = HazardGround(at);
+		float at = 8f, floor = GroundTop(at);
 		Vector3 up = new Vector3(-at, floor + 3f + 1.25f, 0f), down = new Vector3(-at, floor + 1.25f + 0.05f, 0f);
 		GameObject pillar = LevelBox("Pillar", "Untagged", Vector3.zero, at, up.y, 1f, 2.5f, false);
 		pillar.AddComponent<SpriteRenderer>();
@@ -263,7 +249,7 @@ static partial class Scenes {
 	// Level24, Hallow_5: behind the spawn, on the way to the edge, the first trigger (falling on)
 	// slows the fall; down in the pit the second (falling off) restores it.
 	static void HazardFallTriggers() {
-		FallTrigger on = LevelBox("FallTrigger_On", "Untagged", Vector3.zero, -2f, HazardGround(-2f) + 1.5f, 1f, 3f, true).AddComponent<FallTrigger>();
+		FallTrigger on = LevelBox("FallTrigger_On", "Untagged", Vector3.zero, -2f, GroundTop(-2f) + 1.5f, 1f, 3f, true).AddComponent<FallTrigger>();
 		on.falling = true;
 		on.endSpeed = 1.5f;
 		FallTrigger off = LevelBox("FallTrigger_Off", "Untagged", Vector3.zero, -12f, -3.5f, 10f, 1f, true).AddComponent<FallTrigger>();

@@ -24,18 +24,6 @@ static partial class Scenes {
 			BuildEmeraldBlocks();
 	}
 
-	// World x of the common level's back edge: the end of its Ground behind the spawn (the pit is
-	// beyond, at +x).
-	static float LateEdge() {
-		float edge = float.NegativeInfinity;
-		foreach (GameObject go in EngineHost.SceneObjects) {
-			BoxCollider box = go.GetComponent<BoxCollider>();
-			if (go.name == "Ground" && box != null && box.bounds.max.x > edge)
-				edge = box.bounds.max.x;
-		}
-		return edge;
-	}
-
 	// A box at a world position; solid or trigger.
 	static GameObject LateBox(string name, Transform parent, float x, float y, float width, float height, bool trigger) {
 		GameObject go = Make(name, parent, x, y);
@@ -43,20 +31,6 @@ static partial class Scenes {
 		box.size = new Vector3(width, height, 1f);
 		box.isTrigger = trigger;
 		return go;
-	}
-
-	// Top of the common level's ground under world x (its Ground boxes), or 0 over the pit.
-	static float LateTop(float x) {
-		float top = float.NegativeInfinity;
-		foreach (GameObject go in EngineHost.SceneObjects) {
-			BoxCollider box = go.GetComponent<BoxCollider>();
-			if (go.name != "Ground" || box == null)
-				continue;
-			Bounds b = box.bounds;
-			if (x >= b.min.x && x <= b.max.x && b.max.y > top)
-				top = b.max.y;
-		}
-		return float.IsNegativeInfinity(top) ? 0f : top;
 	}
 
 	static Material LateMaterial(string name) {
@@ -70,7 +44,7 @@ static partial class Scenes {
 	// over the pit and back.
 	static void BuildMovingPlatform() {
 		Transform[] path = {
-			Make("PlatformPoint_0", null, LateEdge() + 2.2f, -0.5f).transform,
+			Make("PlatformPoint_0", null, BackEdge() + 2.2f, -0.5f).transform,
 			Make("PlatformPoint_1", null, 14f, -0.5f).transform
 		};
 		GameObject platform = LateBox("MovingPlatform", null, 15f, -3f, 4f, 1f, false);
@@ -80,7 +54,7 @@ static partial class Scenes {
 
 	// Level26: the Electricity trigger on the path, its colliders (children) switched on and off.
 	static void BuildElectricity() {
-		GameObject zone = LateBox("Electricity", null, -3.5f, LateTop(-3.5f) + 1f, 2f, 2f, true);
+		GameObject zone = LateBox("Electricity", null, -3.5f, GroundTop(3.5f) + 1f, 2f, 2f, true);
 		GameObject[] beams = {
 			LateBox("ElectricBeam_0", zone.transform, 0.6f, 0f, 0.2f, 2f, true),
 			LateBox("ElectricBeam_1", zone.transform, -0.6f, 0f, 0.2f, 2f, true)
@@ -92,7 +66,7 @@ static partial class Scenes {
 	// gravity is flipped.
 	static void BuildGravity() {
 		Make("GravityManager", null, 0f, 0f).AddComponent<GravityManager>();
-		LateBox("Roof", null, -15f, LateTop(0f) + 3.5f, 50f, 1f, false);
+		LateBox("Roof", null, -15f, GroundTop(0f) + 3.5f, 50f, 1f, false);
 	}
 
 	// Level28, Level29: a vertical SpikePlatform across the path (rising from under the ground to
@@ -111,7 +85,7 @@ static partial class Scenes {
 		spikes.horizontal = true;
 		spikes.endValue = -20f;
 
-		float edge = LateEdge();
+		float edge = BackEdge();
 		GameObject[] blocks = new GameObject[4];
 		for (int i = 0; i < blocks.Length; i++) {
 			blocks[i] = LateBox("SpawnBlock_" + i, null, edge + 0.5f + i, -0.5f, 1f, 1f, false);
@@ -126,7 +100,7 @@ static partial class Scenes {
 		Make("Thunder", null, 0f, 0f).AddComponent<Thunder>().darkBlue = new Color(0.05f, 0.08f, 0.3f);
 		Make("Hollow_BG", GameObject.Find("Main Camera").transform, 0f, 0f).AddComponent<Hollow_BG>();
 
-		GameObject pumpkin = LateBox("Pumpkin", null, -27.5f, LateTop(-27.5f) + 0.5f, 1f, 1f, true);
+		GameObject pumpkin = LateBox("Pumpkin", null, -27.5f, GroundTop(27.5f) + 0.5f, 1f, 1f, true);
 		pumpkin.AddComponent<Renderer>();
 		Make("PumpkinFlash", pumpkin.transform, 0f, 0f).SetActive(false);
 		Make("PumpkinRemains", pumpkin.transform, 0f, 0f).SetActive(false);
@@ -140,7 +114,7 @@ static partial class Scenes {
 		float[] switchAt = { 1.5f, 3.5f, 5.5f, 7.5f };
 		Switch[] switches = new Switch[switchAt.Length];
 		for (int i = 0; i < switches.Length; i++) {
-			GameObject go = LateBox("Switch_" + i, null, -switchAt[i], LateTop(-switchAt[i]) + 0.5f, 0.5f, 1f, true);
+			GameObject go = LateBox("Switch_" + i, null, -switchAt[i], GroundTop(switchAt[i]) + 0.5f, 0.5f, 1f, true);
 			go.AddComponent<Renderer>();
 			switches[i] = go.AddComponent<Switch>();
 			switches[i].switchTexture = new Material[] { LateMaterial("SwitchUp"), LateMaterial("SwitchDown") };
@@ -172,7 +146,7 @@ static partial class Scenes {
 	// (0 below, 2 and 1 above, 3 below); the HiddenPig; the camera target; fireballs and coins in the
 	// mirror sky; the ending platforms; the four hidden assets the script places itself.
 	static void BuildMirror() {
-		float top = LateTop(0f);
+		float top = GroundTop(0f);
 		LateBox("MirrorFloor", null, -7.25f, top + 3.5f, 11.5f, 1f, false);
 
 		float[] switchX = { -3f, -9f, -6f, -11f };
@@ -215,7 +189,7 @@ static partial class Scenes {
 	// Emerald_1-5: EmeraldBlocks with four blocks (children at local height 2), a bridge level with
 	// the ground over the pit behind the spawn.
 	static void BuildEmeraldBlocks() {
-		GameObject manager = Make("EmeraldBlocks", null, LateEdge() + 0.5f, -2.5f);
+		GameObject manager = Make("EmeraldBlocks", null, BackEdge() + 0.5f, -2.5f);
 		Transform[] blocks = new Transform[4];
 		for (int i = 0; i < blocks.Length; i++)
 			blocks[i] = LateBox("EmeraldBlock_" + i, manager.transform, i, 2f, 1f, 1f, false).transform;

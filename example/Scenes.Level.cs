@@ -137,7 +137,7 @@ static partial class Scenes {
 	}
 
 	// EMTransition_In (with Transitions) plays as the scene opens; EMTransition_Out waits inactive
-	// for a load. Both report to the surviving GameManager.
+	// for a load. Both report to the surviving GameManager. The menu has the same pair.
 	static void LevelTransitions() {
 		GameObject transitionIn = Make("EMTransition_In", null, 0f, 0f);
 		GameObject transitionOut = Make("EMTransition_Out", null, 0f, 0f);

@@ -45,17 +45,7 @@ static partial class Scenes {
 		GameObject logo = Make("Logo", null, 0.15f, -3f);
 		logo.AddComponent<SpriteRenderer>();
 
-		GameObject transitionIn = Make("EMTransition_In", null, 0f, 0f);
-		GameObject transitionOut = Make("EMTransition_Out", null, 0f, 0f);
-		transitionOut.AddComponent<Renderer>();
-		// Longer than AudioManager.FadeMusic's one second, so the fade is over before the next
-		// scene's music starts.
-		EMTransition outTransition = transitionOut.AddComponent<EMTransition>();
-		outTransition.time = 1.2f;
-		transitionOut.SetActive(false);
-		WireTransition(transitionIn.AddComponent<EMTransition>());
-		WireTransition(outTransition);
-		transitionIn.AddComponent<Transitions>().transitionOut = outTransition;
+		LevelTransitions();
 
 		BuildWalker();
 

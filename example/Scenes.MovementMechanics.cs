@@ -39,7 +39,8 @@ static partial class Scenes {
 	}
 
 	// The common level's layout as it was built: the coins' distances along the path (nearest first),
-	// the steps down (where a ground segment ends), the back edge, and the ground top under a point.
+	// the steps down (where a ground segment ends), the back edge, and the ground top under a point
+	// (0 over the pit). The other mechanics use them too.
 	static float[] CoinsAlong() {
 		List<float> along = new List<float>();
 		foreach (GameObject coin in GameObject.FindGameObjectsWithTag("Coin"))
@@ -71,7 +72,7 @@ static partial class Scenes {
 			if (-along >= b.min.x && -along <= b.max.x)
 				top = Mathf.Max(top, b.max.y);
 		}
-		return top;
+		return float.IsNegativeInfinity(top) ? 0f : top;
 	}
 
 	// A wall three high across the path between the third and fourth coins. Its near face (the hero

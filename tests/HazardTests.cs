@@ -1,22 +1,9 @@
 // Hazard mechanics (issue 4): colour switches, fireballs, snowballs, lava, pillars, fall triggers and
 // spike walls, each played in its level from the main menu.
-using System.Globalization;
-using System.Text.RegularExpressions;
+using static Play;
 
 public class HazardTests {
 	const string ToLevel = "tap BGSprite_1\nwait 3.5\nload ";
-
-	// The shows in order: [1] is the first.
-	static string[] Shows(string output) { return output.Split("> show"); }
-
-	static float X(string show, string what) { return At(show, what, 1); }
-	static float Y(string show, string what) { return At(show, what, 2); }
-
-	static float At(string show, string what, int axis) {
-		Match m = Regex.Match(show, what + @": at \((-?[\d.]+), (-?[\d.]+),");
-		Assert.True(m.Success, what + " not shown in: " + show);
-		return float.Parse(m.Groups[axis].Value, CultureInfo.InvariantCulture);
-	}
 
 	[Fact]
 	public void Bonus8SwapsBlocksAndMushroomCapsEveryTwoSeconds() {

@@ -12,8 +12,6 @@ public class LevelTests {
 	const string ToFinish = Continue + "touch 0.5 800 300\n" + Continue + "touch 7 800 300\nwait 5.5\ntouch 1 800 300\n" + Continue;
 	const string Finish = "touch 1 800 300\nwait 5.5\n";
 
-	static string[] Shows(string output) { return output.Split("> show"); }
-
 	static float[] At(string show) {
 		Match m = Regex.Match(show, @"player: at \((-?[\d.]+), (-?[\d.]+),");
 		Assert.True(m.Success, show);
@@ -26,7 +24,7 @@ public class LevelTests {
 
 	[Fact]
 	public void SlotOneLoadsLevelOneWithHudTimerAndMusic() {
-		string[] shows = Shows(Play.Run(ToMenu + "tap Button_Play\nwait 1.5\ntap Button_LoadLevel\nwait 0.1\nshow\nwait 1.7\nshow\nwait 1.2\nshow\n"));
+		string[] shows = Play.Shows(Play.Run(ToMenu + "tap Button_Play\nwait 1.5\ntap Button_LoadLevel\nwait 0.1\nshow\nwait 1.7\nshow\nwait 1.2\nshow\n"));
 		Assert.Contains("panels: Panel_LevelSelect scale 0.36", shows[1]);
 		Assert.Contains("scene 2 Level1", shows[2]);
 		Assert.Contains("labels: Label_Coins \"x0\"\n", shows[2]);
@@ -40,7 +38,7 @@ public class LevelTests {
 
 	[Fact]
 	public void TutorialStepsThroughWelcomeCoinsAndTimeBonus() {
-		string[] shows = Shows(Play.Run(ToLevel1 + "show\n" + Continue + "show\ntouch 0.5 800 300\nshow\n" + Continue
+		string[] shows = Play.Shows(Play.Run(ToLevel1 + "show\n" + Continue + "show\ntouch 0.5 800 300\nshow\n" + Continue
 			+ "touch 7 800 300\nwait 5.5\ntouch 1 800 300\nshow\n" + Continue + "show\n"));
 		Assert.Contains("Label_TutorialText \"Press the left side of the screen to move left.", shows[1]);
 		Assert.Contains("canControl=False", shows[1]);
@@ -55,7 +53,7 @@ public class LevelTests {
 	[Fact]
 	public void TouchHalvesAndDPadWalkBothWaysAndOffTheEdge() {
 		const string walks = "touch 0.5 {0} 300\nwait 0.5\nshow\ntouch 0.3 {1} 300\nwait 0.5\nshow\ntouch 1.4 {0} 300\nshow\n";
-		string[] shows = Shows(Play.Run(ToLevel1 + Continue + string.Format(walks, 160, 800)));
+		string[] shows = Play.Shows(Play.Run(ToLevel1 + Continue + string.Format(walks, 160, 800)));
 		float[] left = At(shows[1]), right = At(shows[2]), off = At(shows[3]);
 		Assert.True(left[0] > 1, shows[1]);
 		Assert.Contains("animation 2 canControl=True moving=False jumping=False grounded=True", shows[1]);
@@ -65,7 +63,7 @@ public class LevelTests {
 		Assert.True(off[0] > 5 && off[1] < 0, shows[3]);
 		Assert.Contains("grounded=False", shows[3]);
 		// With Controls 1 the hitboxes (left about (128, 100), right about (272, 100)) move him the same way.
-		string[] pad = Shows(Play.Run(ToPadLevel1 + Continue + string.Format(walks, 128, 272).Replace(" 300\n", " 100\n")));
+		string[] pad = Play.Shows(Play.Run(ToPadLevel1 + Continue + string.Format(walks, 128, 272).Replace(" 300\n", " 100\n")));
 		for (int i = 1; i <= 3; i++) {
 			Assert.Contains("Pad_Idle [DPad]", pad[i]);
 			Assert.Equal(Regex.Match(shows[i], "player: .*\n").Value, Regex.Match(pad[i], "player: .*\n").Value);
@@ -80,7 +78,7 @@ public class LevelTests {
 		string walked = output.Substring(output.IndexOf("> touch 1 "));
 		Assert.Equal(new[] { "x0", "x1", "x2", "x3", "x4", "x5" }, Regex.Matches(walked, "Label_Coins \"(x\\d)\"").Select(m => m.Groups[1].Value).Distinct());
 		Assert.Equal(new[] { "1", "1.1", "1.2", "1.3", "1.4" }, Regex.Matches(walked, @"coin \(pitch ([\d.]+)").Select(m => m.Groups[1].Value).TakeLast(5));
-		string[] shows = Shows(walked);
+		string[] shows = Play.Shows(walked);
 		// Control stops, the camera turns up to the blocks, and they explode one by one.
 		Assert.Contains("canControl=False", shows[9]);
 		Assert.Matches(@"camera: at \(-31\.\d\d, 0\.\d\d, 10\.00\)", shows[9]);
@@ -97,7 +95,7 @@ public class LevelTests {
 			+ ToFinish + "wait 10\n" + Finish + "show\ntap Button_MenuComplete\nwait 4\ntap Button_Play\nwait 1.5\nshow\n"
 			+ "tap Button_BackToMainMenu\nwait 1.5\ntap Button_Leaderboards\n"
 			+ Slot1 + ToFinish + Finish + "show\ntap Button_NextLevel\nwait 2.5\nshow\n");
-		string[] shows = Shows(output);
+		string[] shows = Play.Shows(output);
 		Assert.Contains("animation 25 canControl=False moving=True", shows[1]);
 		Assert.Contains("roar (pitch 1, volume 1)\n", shows[1]);
 		Assert.True(At(shows[1])[0] < -35, shows[1]);
@@ -117,7 +115,7 @@ public class LevelTests {
 
 	[Fact]
 	public void DeathZoneRespawnsTheHeroWhileTheTimerGoesOn() {
-		string[] shows = Shows(Play.Run(ToLevel1 + Continue + "touch 1.4 160 300\nwait 0.2\nshow\nwait 0.4\nshow\nwait 1.5\nshow\nwait 0.72\nshow\nwait 1\nshow\n"));
+		string[] shows = Play.Shows(Play.Run(ToLevel1 + Continue + "touch 1.4 160 300\nwait 0.2\nshow\nwait 0.4\nshow\nwait 1.5\nshow\nwait 0.72\nshow\nwait 1\nshow\n"));
 		Assert.Contains("heard: hit (pitch 1, volume 1)", shows[2]);
 		Assert.Contains("animation 24 canControl=False", shows[2]);
 		Assert.True(At(shows[2])[1] > At(shows[1])[1], shows[1] + shows[2]);
@@ -133,7 +131,7 @@ public class LevelTests {
 
 	[Fact]
 	public void PausePanelResumesAsksRestartsAndOpensOnBackground() {
-		string[] shows = Shows(Play.Run(ToLevel1 + Continue + "tap Button_Pause\nwait 0.6\nshow\ntouch 0.5 800 300\nshow\ntap Button_UnPause\nwait 0.6\nshow\n"
+		string[] shows = Play.Shows(Play.Run(ToLevel1 + Continue + "tap Button_Pause\nwait 0.6\nshow\ntouch 0.5 800 300\nshow\ntap Button_UnPause\nwait 0.6\nshow\n"
 			+ "tap Button_Pause\nwait 0.6\ntap Button_MenuPause\nwait 0.6\nshow\ntap Button_No\nwait 0.6\nshow\ntap Button_RestartPause\nwait 1.7\nshow\n"
 			+ "wait 2.5\n" + Continue + "pause\nwait 0.6\nshow\ntap Button_MenuPause\nwait 0.6\ntap Button_Yes\nwait 3.1\nshow\n"));
 		Assert.Contains("panels: Panel_Pause scale 1.00", shows[1]);
@@ -154,7 +152,7 @@ public class LevelTests {
 	[Fact]
 	public void SetControlsMovesAndSizesTheDPadForTheNextLevel() {
 		string prefs = Play.Prefs();
-		string[] shows = Shows(Play.Run(ToPadLevel1 + Continue + "tap Button_Pause\nwait 0.6\ntap Button_SetControls\nwait 1\nshow\nshow Panel_Pause\n"
+		string[] shows = Play.Shows(Play.Run(ToPadLevel1 + Continue + "tap Button_Pause\nwait 0.6\ntap Button_SetControls\nwait 1\nshow\nshow Panel_Pause\n"
 			+ "drag Controls 600 0\nshow Controls\nwait 1.5\nshow Controls\ndrag Controls 60 40\ntouch 1.5 100 320 300 320\nshow Controls\n"
 			+ "tap Button_SetControls\nwait 1\nshow\nshow Panel_Pause\n", prefs));
 		Assert.Contains("Label_SetControls \"Drag the D-Pad", shows[1]);
@@ -174,7 +172,7 @@ public class LevelTests {
 		string others = string.Concat(new[] { 12, 16, 23, 28, 33 }.Select(n => "load " + n + "\nwait 2\ntouch 1 160 300\nwait 7\n"));
 		string output = Play.Run(ToMenu + "load 6\nwait 2\ntouch 0.8 160 300\nwait 0.5\nshow EmeraldCoin\nwait 1.5\nshow\nwait 5\nshow\n"
 			+ others + "show\ntap Button_Play\nwait 1.5\n" + string.Concat(Enumerable.Repeat("tap Button_Next\n", 7)) + "show\n");
-		string[] shows = Shows(output);
+		string[] shows = Play.Shows(output);
 		Assert.Contains("scale (15.00, 15.00, 1.00)", shows[1]);
 		Assert.Contains("animation 25 canControl=False", shows[2]);
 		Assert.Contains("roar (pitch 1, volume 1)", shows[2]);

@@ -1,24 +1,11 @@
 // Movement mechanics (issue 4): the climbing wall, water, ceilings, doors and jump pads, the spike wall,
 // ice blocks, the tree and collision resets and the zoom trigger, each played in its level from the
 // main menu. A touch at x 800 walks the hero toward -x, at x 160 toward +x.
-using System.Globalization;
-using System.Text.RegularExpressions;
+using static Play;
 
 public class MovementTests {
 	const string ToLevel = "tap BGSprite_1\nwait 3.5\nload ";
 	const string Continue = "tap Button_ContinueTutorial\nwait 1\n";
-
-	// The shows in order: [1] is the first.
-	static string[] Shows(string output) { return output.Split("> show"); }
-
-	static float X(string show, string what) { return At(show, what, 1); }
-	static float Y(string show, string what) { return At(show, what, 2); }
-
-	static float At(string show, string what, int axis) {
-		Match m = Regex.Match(show, what + @": at \((-?[\d.]+), (-?[\d.]+),");
-		Assert.True(m.Success, what + " not shown in: " + show);
-		return float.Parse(m.Groups[axis].Value, CultureInfo.InvariantCulture);
-	}
 
 	[Fact]
 	public void Level2WallSnapsClimbsAndWallJumpsOnSwipeAndJump() {
