@@ -119,7 +119,7 @@ static partial class Scenes {
 		CharacterController controller = player.AddComponent<CharacterController>();
 		controller.radius = 0.4f;
 		controller.height = 1.5f;
-		GameObject model = Make("LionPig", player.transform, 0f, 0.38f);
+		GameObject model = Make("Model", player.transform, 0f, 0.38f);
 		model.AddComponent<Animator>();
 		model.AddComponent<SpriteRenderer>();
 		Make("MoveParticle", player.transform, 0.5f, -0.6f).AddComponent<ParticleSystem>();

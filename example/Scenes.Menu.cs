@@ -92,7 +92,7 @@ static partial class Scenes {
 		walker.AddComponent<BoxCollider>().size = new Vector3(0.6f, 0.8f, 1f);
 		Rigidbody body = walker.AddComponent<Rigidbody>();
 		body.useGravity = false;
-		GameObject model = Make("LionPig", walker.transform, 0f, 0f);
+		GameObject model = Make("Model", walker.transform, 0f, 0f);
 		model.AddComponent<SpriteRenderer>();
 		model.AddComponent<Animator>();
 		PlayerMenu menu = walker.AddComponent<PlayerMenu>();

@@ -34,13 +34,13 @@ public class LateTests {
 
 	[Fact]
 	public void GravityFlipsAfterThreeTicks() {
-		string output = Play.Run(Start + "load 33\nwait 3.5\nshow\nwait 1.2\nshow\nshow LionPig\nwait 4\nshow\nshow LionPig\n");
+		string output = Play.Run(Start + "load 33\nwait 3.5\nshow\nwait 1.2\nshow\nshow Model\nwait 4\nshow\nshow Model\n");
 		string[] heard = Lines(output, "heard:");
 		Assert.Equal(3, heard[0].Split("clockTick").Length - 1);
 		string[] player = Lines(output, "player: at");
 		Assert.StartsWith("player: at (0.00, 2.25", player[1]);
 		Assert.StartsWith("player: at (0.00, 0.75", player[2]);
-		string[] model = Lines(output, "LionPig: at");
+		string[] model = Lines(output, "Model: at");
 		Assert.Contains("local (0.00, -0.38, 0.00)", model[0]);
 		Assert.Contains("local (0.00, 0.38, 0.00)", model[1]);
 	}

@@ -7,7 +7,7 @@ public class SlipTests {
 	public void MusicBelowFullFadesOnTheWayBackToTheMenu() {
 		string output = Play.Run("tap BGSprite_1\nwait 3.5\ntap Button_Options\nwait 1.5\ndrag Slider_Music -80 0\ntap Button_BackToMainMenu\nwait 1.5\n"
 			+ ToLevel1.Substring(ToLevel1.IndexOf("tap Button_Play")) + ExitToMenu + "show\n");
-		Assert.Matches(@"music: LionPig_World1 volume 0\.[1-5]\d playing", output);
+		Assert.Matches(@"music: \w+_World1 volume 0\.[1-5]\d playing", output);
 	}
 
 	[Fact]
