@@ -1,4 +1,4 @@
-// The host's hazard mechanics (issue 4): colour switches, fireballs, snowballs, rising lava, pillars,
+// The host's hazard mechanics: colour switches, fireballs, snowballs, rising lava, pillars,
 // fall triggers and spike walls, built into the common level (Scenes.Level.cs) from what each script
 // reads. The hero spawns at the origin and walks toward -x ("along" = -x); behind the spawn (+x) the
 // ground ends at an edge over the pit whose floor is the death zone.

@@ -1,4 +1,4 @@
-// The host's late mechanics (issue 4): the pieces the late worlds' scripts read, built into the common
+// The host's late mechanics: the pieces the late worlds' scripts read, built into the common
 // level (Scenes.Level.cs: the hero spawns at the origin and walks toward -x on ground whose top is 0,
 // with a pit behind the spawn, +x, past the back edge).
 using UnityEngine;

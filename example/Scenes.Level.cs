@@ -9,7 +9,7 @@ using UnityEngine;
 
 static partial class Scenes {
 
-	// Per-scene mechanics (water, walls, hazards...), filled in by later helpers.
+	// Per-scene mechanics (water, walls, hazards...), in Scenes.Mechanics.cs.
 	static partial void BuildMechanics(int index, string name);
 
 	// Scenes with a hidden emerald (GameManager.CheckForEmerald's keys).

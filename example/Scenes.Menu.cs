@@ -5,7 +5,7 @@ using UnityEngine;
 
 static partial class Scenes {
 
-	// Levels (2-50), filled in by the level helper.
+	// Levels (2-50), in Scenes.Level.cs.
 	static partial void BuildLevel(int index, string name);
 
 	// The in-level HUD and the panels' contents, filled into the persistent UI root (UIPrefab).

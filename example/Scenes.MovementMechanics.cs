@@ -1,4 +1,4 @@
-// The host's movement mechanics (issue 4): the pieces PlayerController and its helpers read in the
+// The host's movement mechanics: the pieces PlayerController and its helpers read in the
 // scenes that use them. Climbing wall (Level2), water (Level3), ceilings (Level4), doors, mushroom and
 // spring (Level5), the spike wall (Level10), ice blocks (Level17), the tree and collision resets
 // (Level18, Level19), and on Level19 the zoom trigger and a viewport camera.

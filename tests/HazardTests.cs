@@ -1,4 +1,4 @@
-// Hazard mechanics (issue 4): colour switches, fireballs, snowballs, lava, pillars, fall triggers and
+// Hazard mechanics: colour switches, fireballs, snowballs, lava, pillars, fall triggers and
 // spike walls, each played in its level from the main menu.
 using static Play;
 

@@ -1,4 +1,4 @@
-// The late worlds' mechanics (issue 4), each played as a player would through the example host.
+// The late worlds' mechanics, each played as a player would through the example host.
 public class LateTests {
 	const string Start = "tap BGSprite_1\nwait 3.5\n";
 

@@ -1,4 +1,4 @@
-// Movement mechanics (issue 4): the climbing wall, water, ceilings, doors and jump pads, the spike wall,
+// Movement mechanics: the climbing wall, water, ceilings, doors and jump pads, the spike wall,
 // ice blocks, the tree and collision resets and the zoom trigger, each played in its level from the
 // main menu. A touch at x 800 walks the hero toward -x, at x 160 toward +x.
 using static Play;
