@@ -33,10 +33,12 @@ namespace UnityEngine {
 					m.started = true;
 					Call(m, "Start");
 				}
-			Each("FixedUpdate");
+			// Scripts made later in the frame have not started, so they wait for the next frame anyway.
+			List<MonoBehaviour> scripts = Scripts();
+			Each(scripts, "FixedUpdate");
 			Physics.Step();
-			Each("Update");
-			foreach (MonoBehaviour m in Scripts()) {
+			Each(scripts, "Update");
+			foreach (MonoBehaviour m in scripts) {
 				foreach (Coroutine c in m.coroutines.ToArray())
 					if (!c.done && (c.waitingFor == null ? c.resumeFrame <= Time.frameCount && c.resumeAt <= Time.time : c.waitingFor.done))
 						Resume(c);
@@ -50,7 +52,7 @@ namespace UnityEngine {
 						Call(m, c.name);
 					}
 			}
-			Each("LateUpdate");
+			Each(scripts, "LateUpdate");
 			EndOfFrame();
 		}
 
@@ -119,8 +121,8 @@ namespace UnityEngine {
 
 		static bool Runs(MonoBehaviour m) { return !m.destroyed && m.enabled && m.awoken && m.gameObject.activeInHierarchy; }
 
-		static void Each(string message) {
-			foreach (MonoBehaviour m in Scripts())
+		static void Each(List<MonoBehaviour> scripts, string message) {
+			foreach (MonoBehaviour m in scripts)
 				if (Runs(m) && m.started)
 					Call(m, message);
 		}
