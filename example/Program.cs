@@ -154,11 +154,12 @@ static class Program {
 		return null;
 	}
 
-	// The k-th active object of that name whose collider is enabled, as NGUI's raycast would reach it (a widget shrunk to nothing is not hit).
+	// The k-th active object of that name whose collider is enabled, as NGUI's raycast would reach it (a widget shrunk to nothing or switched off is not hit).
 	static GameObject Touchable(string command, string name, int k) {
 		int left = k;
 		foreach (GameObject go in EngineHost.SceneObjects)
-			if (go.name == name && go.activeInHierarchy && go.transform.lossyScale.x != 0f && go.GetComponent<Collider>() != null && go.GetComponent<Collider>().enabled && --left == 0)
+			if (go.name == name && go.activeInHierarchy && go.transform.lossyScale.x != 0f && go.GetComponent<Collider>() != null && go.GetComponent<Collider>().enabled
+				&& (go.GetComponent<UIWidget>() == null || go.GetComponent<UIWidget>().enabled) && --left == 0)
 				return go;
 		EngineHost.Print("[" + command + "] nothing to touch: no " + name + (k > 1 ? " #" + k : "") + " with an enabled collider on screen");
 		return null;

@@ -159,33 +159,31 @@ static partial class Scenes {
 		}
 	}
 
-	// The fireball (trigger, tag Death): child 0 its sprite, child 1 its flame.
+	// The fireball (trigger, tag Death, Rigidbody): child 0 its sprite, child 1 its flame; its FireBlock
+	// launches it at 1 s and every 3 s after, where the scene starts that schedule.
 	static GameObject HazardFireball(float along, float y) {
 		GameObject fire = LevelBox("FireBlock", "Death", Vector3.zero, along, y, 0.8f, 0.8f, true);
 		Make("FireBlock_Sprite", fire.transform, 0f, 0f).AddComponent<SpriteRenderer>();
 		Make("FireBlock_Flame", fire.transform, 0f, 0f).AddComponent<ParticleSystem>();
-		return fire;
-	}
-
-	// Level11, Hallow_5: FireBlock starts no schedule here, so the fireball (over the path, above the
-	// hero's head, in its fire trigger) stays put and spins.
-	static void HazardStillFireball() {
-		float top = GroundTop(3f);
-		HazardFireball(3f, top + 2.6f).AddComponent<FireBlock>();
-		LevelBox("FireTrigger", "Untagged", Vector3.zero, 3f, top + 2.6f, 1.5f, 1.5f, true);
-		LevelBox("HiddenTrigger", "Untagged", Vector3.zero, 5f, top + 2.6f, 1.5f, 1.5f, true);
-	}
-
-	// Level22, Level23: a fireball (Rigidbody) in a fire trigger under the path launches up through the
-	// ground on its schedule and falls back into it; a pillar over the path drops fast and rises slowly.
-	static void HazardFireballs() {
-		float top = GroundTop(2.5f);
-		GameObject fire = HazardFireball(2.5f, top - 2.5f);
 		fire.AddComponent<Rigidbody>();
 		FireBlock block = fire.AddComponent<FireBlock>();
 		block.startTime = 1f;
 		block.repeatTime = 3f;
 		block.force = 6f;
+		return fire;
+	}
+
+	// Level11, Hallow_5: FireBlock starts no schedule here, so the fireball (over the path, above the
+	// hero's head, held up without gravity) stays put and spins.
+	static void HazardStillFireball() {
+		HazardFireball(3f, GroundTop(3f) + 2.6f).GetComponent<Rigidbody>().useGravity = false;
+	}
+
+	// Level22, Level23: a fireball in a fire trigger under the path launches up through the ground on
+	// its schedule and falls back into it; a pillar over the path drops fast and rises slowly.
+	static void HazardFireballs() {
+		float top = GroundTop(2.5f);
+		HazardFireball(2.5f, top - 2.5f);
 		// The fire trigger reaches from the ground's top far down, so the fireball stays hidden while it
 		// falls on until its next launch.
 		LevelBox("FireTrigger", "Untagged", Vector3.zero, 2.5f, top - 10f, 1.5f, 20f, true);

@@ -52,13 +52,16 @@ static partial class Scenes {
 		platform.AddComponent<MovingVelocity>().pathPoint = path;
 	}
 
-	// Level26: the Electricity trigger on the path, its colliders (children) switched on and off.
+	// Level26: the Electricity trigger on the path, its colliders (children, tag Death) switched on
+	// and off.
 	static void BuildElectricity() {
 		GameObject zone = LateBox("Electricity", null, -3.5f, GroundTop(3.5f) + 1f, 2f, 2f, true);
 		GameObject[] beams = {
 			LateBox("ElectricBeam_0", zone.transform, 0.6f, 0f, 0.2f, 2f, true),
 			LateBox("ElectricBeam_1", zone.transform, -0.6f, 0f, 0.2f, 2f, true)
 		};
+		foreach (GameObject beam in beams)
+			beam.tag = "Death";
 		zone.AddComponent<Electricity>().electricity = beams;
 	}
 

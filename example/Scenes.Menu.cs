@@ -102,7 +102,7 @@ static partial class Scenes {
 
 	// The persistent UI object: the root GameManager carries the managers and the music source; its
 	// child UIPrefab (an NGUI root: pixel units, far behind the world so its colliders touch nothing)
-	// carries the effects source and every widget. Names are listed in /work/notes/UI_NAMES.md.
+	// carries the effects source and every widget.
 	static void BuildPersistentUI(Transform logo) {
 		GameObject root = Make("GameManager", null, 0f, 0f);
 		root.transform.localPosition = new Vector3(0f, 0f, -500f);

@@ -384,8 +384,7 @@ public class Buttons : MonoBehaviour
 		// OptionsManager on the GameManager object is switched off once a load starts.
 		GameManager.instance.gameObject.GetComponent<OptionsManager>().enabled = false;
 
-		// Music fades only if it is playing. LoadMainMenu checks for a volume of exactly 1
-		// instead.
+		// Music fades only if it is playing.
 		if(AudioManager.instance.audio.volume > 0.0f)
 		{
 			AudioManager.instance.StartCoroutine("FadeMusic");

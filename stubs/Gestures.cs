@@ -5,9 +5,7 @@ using UnityEngine;
 
 public class SwipeInfo {
 
-	public Vector2 startPoint;
-	public Vector2 endPoint;
-	// Degrees of endPoint - startPoint: 0 = right, counter-clockwise, in 0..360.
+	// Degrees from where the touch began to where it ended: 0 = right, counter-clockwise, in 0..360.
 	public float angle;
 }
 
@@ -33,8 +31,6 @@ public class IT_Gesture : MonoBehaviour {
 				float dy = t.position.y - start.y;
 				if (t.phase == TouchPhase.Canceled || dx * dx + dy * dy < minDistance * minDistance) continue;
 				SwipeInfo sw = new SwipeInfo();
-				sw.startPoint = start;
-				sw.endPoint = t.position;
 				sw.angle = (float)(System.Math.Atan2(dy, dx) * 180.0 / System.Math.PI);
 				if (sw.angle < 0f) sw.angle += 360f;
 				if (onSwipeE != null) onSwipeE(sw);

@@ -3,27 +3,32 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-public class UISprite : MonoBehaviour {
+/// <summary>
+/// The base of the drawn widgets; NGUI's raycast skips one that is switched off.
+/// </summary>
+public class UIWidget : MonoBehaviour {
+}
+
+public class UISprite : UIWidget {
 
 	public string spriteName;
 }
 
-public class UILabel : MonoBehaviour {
+public class UILabel : UIWidget {
 
 	public string text = "";
 }
 
-public class UITexture : MonoBehaviour {
+public class UITexture : UIWidget {
 
 	public Color color = Color.white;
 }
 
 /// <summary>
-/// A drag along the bar moves the value between 0 and 1; width is how many pixels the bar spans.
+/// A drag along the bar moves the value between 0 and 1; the bar spans 200 pixels.
 /// </summary>
 public class UISlider : MonoBehaviour {
 
-	public float width = 200f;
 	float mValue = 1f;
 
 	public float value {
@@ -32,7 +37,7 @@ public class UISlider : MonoBehaviour {
 	}
 
 	void OnDrag (Vector2 delta) {
-		if (enabled) value = mValue + delta.x / width;
+		if (enabled) value = mValue + delta.x / 200f;
 	}
 }
 
@@ -75,16 +80,12 @@ public class UIToggle : MonoBehaviour {
 }
 
 /// <summary>
-/// Moves target (its own transform unless set) by the drag delta while enabled.
+/// Moves its object by the drag delta while enabled.
 /// </summary>
 public class UIDragObject : MonoBehaviour {
 
-	public Transform target;
-
 	void OnDrag (Vector2 delta) {
-		if (!enabled) return;
-		Transform t = target != null ? target : transform;
-		t.localPosition = t.localPosition + (Vector3)delta;
+		if (enabled) transform.localPosition = transform.localPosition + (Vector3)delta;
 	}
 }
 

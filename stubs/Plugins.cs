@@ -1,6 +1,7 @@
 // Stand-in for the Android plug-ins: Play Games services (sign-in, achievements, leaderboards), the
-// Etcetera review prompt and the Chartboost more-apps ads. They record what they are asked in public
-// static fields and print through EngineHost.Print what a player would see.
+// Etcetera review prompt and the Chartboost more-apps ads. They keep the state their answers need
+// (sign-in, toast settings, best scores, cached pages) and print through EngineHost.Print what a
+// player would see.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -17,7 +18,6 @@ public class PlayGameServices {
 	public static int welcomeBackToastOffset;
 	// Best score per leaderboard id. The game's leaderboards hold times, so smaller is better.
 	public static Dictionary<string, long> scores = new Dictionary<string, long>();
-	public static List<string> achievements = new List<string>();
 
 	public static void authenticate () {
 		signedIn = true;
@@ -56,37 +56,22 @@ public class PlayGameServices {
 	}
 
 	public static void unlockAchievement (string achId, bool showsCompletionNotification) {
-		if (!achievements.Contains(achId)) achievements.Add(achId);
 		EngineHost.Print("[Play Games] achievement unlocked: " + achId);
 	}
 }
 
 public class EtceteraAndroid {
 
-	public static int reviewPrompts;
-	public static string reviewTitle;
-	public static string reviewMessage;
-
 	public static void askForReview (int launchesUntilPrompt, int hoursUntilFirstPrompt, int hoursBetweenPrompts, string title, string message, bool isAmazonAppStore) {
-		reviewPrompts++;
-		reviewTitle = title;
-		reviewMessage = message;
 		EngineHost.Print("[Review prompt] " + title + ": " + message);
 	}
 }
 
 public class ChartboostAndroid {
 
-	public static string appId;
-	public static string appSignature;
-	public static bool requestInterstitialsInFirstSession;
 	public static HashSet<string> cachedMoreApps = new HashSet<string>();
-	public static int moreAppsShown;
 
-	public static void init (string id, string signature, bool shouldRequestInterstitialsInFirstSession) {
-		appId = id;
-		appSignature = signature;
-		requestInterstitialsInFirstSession = shouldRequestInterstitialsInFirstSession;
+	public static void init (string appId, string appSignature, bool shouldRequestInterstitialsInFirstSession) {
 	}
 
 	public static void cacheMoreApps (string location) {
@@ -103,7 +88,6 @@ public class ChartboostAndroid {
 			EngineHost.Print("[Chartboost] no more-apps page cached (" + location + "): nothing shown");
 			return;
 		}
-		moreAppsShown++;
 		EngineHost.Print("[Chartboost] more-apps page (" + location + ")");
 	}
 }

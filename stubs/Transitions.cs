@@ -8,7 +8,6 @@ public class EMTransition : MonoBehaviour {
 
 	public float time = 0.5f;
 	public List<EventDelegate> onTransitionComplete = new List<EventDelegate>();
-	public bool playing;
 
 	void OnEnable () {
 		Play();
@@ -16,7 +15,6 @@ public class EMTransition : MonoBehaviour {
 
 	public void Play () {
 		StopAllCoroutines();
-		playing = true;
 		StartCoroutine(Run());
 	}
 
@@ -26,7 +24,6 @@ public class EMTransition : MonoBehaviour {
 			yield return null;
 			elapsed += Time.unscaledDeltaTime;
 		}
-		playing = false;
 		EventDelegate.Execute(onTransitionComplete);
 	}
 }

@@ -1,5 +1,6 @@
 // Hazard mechanics: colour switches, fireballs, snowballs, lava, pillars, fall triggers and
 // spike walls, each played in its level from the main menu.
+using System.Text.RegularExpressions;
 using static Play;
 
 public class HazardTests {
@@ -18,10 +19,11 @@ public class HazardTests {
 	}
 
 	[Fact]
-	public void Level11FireballStaysPut() {
+	public void Level11FireballStaysPutAndSpins() {
 		string[] shows = Shows(Play.Run(ToLevel + "14\nwait 1\nshow FireBlock\nwait 2\nshow FireBlock\n"));
 		Assert.Contains("FireBlock: at (-3.00, 2.60, 0.00)", shows[1]);
 		Assert.Contains("FireBlock: at (-3.00, 2.60, 0.00)", shows[2]);
+		Assert.NotEqual(Regex.Match(shows[1], @"rotation \S+ \S+ \S+").Value, Regex.Match(shows[2], @"rotation \S+ \S+ \S+").Value);
 	}
 
 	[Fact]

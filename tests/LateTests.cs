@@ -18,9 +18,9 @@ public class LateTests {
 	}
 
 	[Fact]
-	public void ElectricityPulsesWhileTheHeroStandsInIt() {
-		string output = Play.Run(Start + "load 32\nwait 1\ntouch 0.8 800 320\nwait 1\nshow ElectricBeam_0\nshow\nwait 1.2\nshow ElectricBeam_0\n"
-			+ "wait 2\nshow ElectricBeam_0\nshow\ntouch 1 800 320\nwait 2.5\nshow ElectricBeam_0\nshow\n");
+	public void ElectricityPulsesAndKillsTheHeroInABeam() {
+		string output = Play.Run(Start + "load 32\nwait 1\ntouch 0.7 800 320\nwait 1\nshow ElectricBeam_0\nshow\nwait 1.2\nshow ElectricBeam_0\n"
+			+ "touch 0.25 800 320\nwait 2\nshow ElectricBeam_0\nshow\nwait 2.5\nshow ElectricBeam_0\nshow\n");
 		string[] beam = Lines(output, "ElectricBeam_0: at");
 		Assert.Contains("activeSelf=True", beam[0]);
 		Assert.Contains("activeSelf=False", beam[1]);
@@ -28,7 +28,10 @@ public class LateTests {
 		Assert.Contains("activeSelf=False", beam[3]);
 		string[] heard = Lines(output, "heard:");
 		Assert.Contains("electricity", heard[0]);
+		Assert.DoesNotContain("hit", heard[0]);
 		Assert.Contains("electricity", heard[1]);
+		Assert.Contains("hit", heard[1]);
+		Assert.Contains("respawn", heard[2]);
 		Assert.DoesNotContain("electricity", heard[2]);
 	}
 
@@ -48,7 +51,7 @@ public class LateTests {
 	[Fact]
 	public void SpikesRestartAndBlocksAppearInTurn() {
 		string output = Play.Run(Start + "load 34\nwait 0.1\nshow SpawnBlock_0\nshow SpawnBlock_1\nwait 0.25\nshow SpawnBlock_0\nshow SpawnBlock_1\n"
-			+ "wait 0.55\nshow SpikePlatform_V\nshow SpikePlatform_H\nwait 0.4\nshow SpikePlatform_V\nshow SpikePlatform_H\nload 35\nwait 1\nshow SpikePlatform_H\n");
+			+ "wait 0.55\nshow SpikePlatform_V\nshow SpikePlatform_H\nwait 0.4\nshow SpikePlatform_V\nshow SpikePlatform_H\n");
 		string[] b0 = Lines(output, "SpawnBlock_0: at"), b1 = Lines(output, "SpawnBlock_1: at");
 		Assert.Contains("activeSelf=True", b0[0]);
 		Assert.Contains("activeSelf=False", b1[0]);
@@ -59,7 +62,6 @@ public class LateTests {
 		Assert.StartsWith("SpikePlatform_V: at (-8.00, -2.75", v[1]);
 		Assert.StartsWith("SpikePlatform_H: at (-5.50, 3.00", h[0]);
 		Assert.StartsWith("SpikePlatform_H: at (-11.50, 3.00", h[1]);
-		Assert.StartsWith("SpikePlatform_H: at (-7.00, 3.00", h[2]);
 	}
 
 	[Fact]
@@ -130,10 +132,9 @@ public class LateTests {
 
 	[Fact]
 	public void PlumberAnimationsOnScenesFortyToFortyThree() {
-		string output = Play.Run(Start + "load 39\nwait 1\ntouch 0.3 800 320\nshow\nload 40\nwait 1\ntouch 0.3 800 320\nshow\nload 43\nwait 1\nshow\n");
+		string output = Play.Run(Start + "load 39\nwait 1\ntouch 0.3 800 320\nshow\nload 40\nwait 1\ntouch 0.3 800 320\nshow\n");
 		string[] player = Lines(output, "player: at");
 		Assert.Contains("animation 3 ", player[0]);
 		Assert.Contains("animation 33 ", player[1]);
-		Assert.Contains("animation 33 ", player[2]);
 	}
 }

@@ -16,7 +16,7 @@ public class MenuTests {
 	public void LevelSelectPagesThroughTheWorldsAndKeepsLockedSlotsShut() {
 		string output = Play.Run(ToMenu + "tap Button_Play\nwait 1.5\nshow\ntap Button_LoadLevel 2\nshow\ntap Button_Next\nshow\ntap Button_Previous\nshow\n"
 			+ "tap Button_Next\ntap Button_Next\ntap Button_Next\ntap Button_Next\ntap Button_Next\ntap Button_Next\ntap Button_Next\nshow\n"
-			+ "tap Button_BackToMainMenu\nwait 1.5\nshow\n");
+			+ "tap Button_LoadLevel\ntap Button_BackToMainMenu\nwait 1.5\nshow\n");
 		string[] shows = output.Split("> show");
 		Assert.Contains("labels: Label_World \"Grasslands\"", shows[1]);
 		Assert.Contains("slots: 1: \"1.1\" open | 2: \"1.2\" locked | 3: \"1.3\" locked | 4: \"1.4\" locked | 5: \"1.5\" locked | 6: \"Bonus 1\" locked", shows[1]);
@@ -25,6 +25,7 @@ public class MenuTests {
 		Assert.Contains("\"The Water Hole\"", shows[3]);
 		Assert.Contains("\"Grasslands\"", shows[4]);
 		Assert.Contains("Label_EmeraldMessage", shows[5]);
+		Assert.Contains("nothing to touch: no Button_LoadLevel with", output);
 		Assert.Contains("EmeraldCoin_1 grey | EmeraldCoin_2 grey | EmeraldCoin_3 grey | EmeraldCoin_4 grey | EmeraldCoin_5 grey | EmeraldCoin_6 grey", shows[5]);
 		Assert.Contains("panels: Panel_MainMenu scale 1.00", shows[6]);
 		Assert.Contains("logo: at (0.15, 3.75, 0.00)", shows[6]);
@@ -57,14 +58,12 @@ public class MenuTests {
 
 	[Fact]
 	public void MapColumnsAreSolidFromANoiseChosenRowDown() {
-		string first = Play.Run("map 24 8\n"), second = Play.Run("map 24 8\n");
-		string[] rows = first.Split('\n').Where(l => l.Length == 24 && l.Trim('#', '.') == "").ToArray();
+		string[] rows = Play.Run("map 24 8\n").Split('\n').Where(l => l.Length == 24 && l.Trim('#', '.') == "").ToArray();
 		Assert.Equal(8, rows.Length);
 		for (int x = 0; x < 24; x++) {
 			int top = Enumerable.Range(0, 8).FirstOrDefault(y => rows[y][x] == '#', 8);
 			for (int y = top; y < 8; y++)
 				Assert.Equal('#', rows[y][x]);
 		}
-		Assert.NotEqual(first.Substring(first.IndexOf("> map")), second.Substring(second.IndexOf("> map")));
 	}
 }

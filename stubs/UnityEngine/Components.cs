@@ -30,12 +30,7 @@ namespace UnityEngine {
 	}
 
 	public class Animation : Behaviour {
-		public string playing;
-
-		public bool Play(string animation) {
-			playing = animation;
-			return true;
-		}
+		public bool Play(string animation) { return true; }
 	}
 
 	public class ParticleSystem : Component {

@@ -210,9 +210,7 @@ namespace UnityEngine {
 		}
 	}
 
-	public enum Space { World = 0, Self = 1 }
-
-	public class Transform : Component, IEnumerable {
+	public class Transform : Component {
 		internal List<Transform> children = new List<Transform>();
 		Transform parentTransform;
 
@@ -249,7 +247,6 @@ namespace UnityEngine {
 					return t;
 			return null;
 		}
-		public IEnumerator GetEnumerator() { return new List<Transform>(children).GetEnumerator(); }
 
 		public Vector3 position {
 			get { return parentTransform == null ? localPosition : parentTransform.TransformPoint(localPosition); }
@@ -277,10 +274,7 @@ namespace UnityEngine {
 		}
 		public Vector3 TransformDirection(Vector3 direction) { return rotation * direction; }
 
-		public void Translate(Vector3 translation) { Translate(translation, Space.Self); }
-		public void Translate(Vector3 translation, Space relativeTo) {
-			position += relativeTo == Space.Self ? TransformDirection(translation) : translation;
-		}
+		public void Translate(Vector3 translation) { position += TransformDirection(translation); }
 		public void Rotate(Vector3 eulerAngles) { localRotation = localRotation * Quaternion.Euler(eulerAngles); }
 	}
 

@@ -12,40 +12,25 @@ namespace UnityEngine {
 
 	[Flags]
 	public enum RigidbodyConstraints {
-		None = 0,
 		FreezePositionX = 2,
 		FreezePositionY = 4,
-		FreezePositionZ = 8,
-		FreezeRotationX = 16,
-		FreezeRotationY = 32,
-		FreezeRotationZ = 64,
-		FreezePosition = 14,
-		FreezeRotation = 112,
-		FreezeAll = 126
+		FreezeRotation = 112
 	}
 
 	public struct RaycastHit {
 		public Collider collider;
-		public Vector3 point;
-		public float distance;
-		public Vector3 normal;
 	}
 
 	public class ControllerColliderHit {
-		public CharacterController controller;
 		public Collider collider;
 		public Vector3 normal;
-		public Vector3 point;
 		public Vector3 moveDirection;
-		public float moveLength;
 		public GameObject gameObject { get { return collider.gameObject; } }
 		public Transform transform { get { return collider.transform; } }
 	}
 
 	public class Collision {
 		public Collider collider;
-		public Rigidbody rigidbody;
-		public Vector3 relativeVelocity;
 		public GameObject gameObject { get { return collider.gameObject; } }
 	}
 
@@ -179,12 +164,9 @@ namespace UnityEngine {
 						if (hits.Exists(h => h.collider == c))
 							continue;
 						ControllerColliderHit hit = new ControllerColliderHit();
-						hit.controller = this;
 						hit.collider = c;
 						hit.normal = normal;
-						hit.point = Physics.ContactPoint(box, c.bounds, axis, d);
 						hit.moveDirection = motion.normalized;
-						hit.moveLength = motion.magnitude;
 						hits.Add(hit);
 					}
 				}
@@ -261,7 +243,6 @@ namespace UnityEngine {
 				if (allowed != d)
 					v = Physics.With(v, axis, 0f);
 			}
-			Vector3 before = velocity;
 			velocity = v;
 			// First contact with a solid collider: OnCollisionEnter to both sides (sent after the scan,
 			// so a receiver may add or remove colliders).
@@ -273,16 +254,10 @@ namespace UnityEngine {
 					long key = Physics.Key(o, c);
 					if (!contacts.Add(key) || Physics.contacts.Contains(key))
 						continue;
-					Rigidbody other = c.attachedRigidbody;
-					Vector3 relative = before - (other != null ? other.velocity : Vector3.zero);
 					Collision mine = new Collision();
 					mine.collider = c;
-					mine.rigidbody = other;
-					mine.relativeVelocity = relative;
 					Collision theirs = new Collision();
 					theirs.collider = o;
-					theirs.rigidbody = this;
-					theirs.relativeVelocity = -relative;
 					sends.Add(new KeyValuePair<GameObject, Collision>(gameObject, mine));
 					sends.Add(new KeyValuePair<GameObject, Collision>(c.gameObject, theirs));
 				}
@@ -344,6 +319,7 @@ namespace UnityEngine {
 			if (dir.sqrMagnitude == 0f)
 				return false;
 			bool found = false;
+			float nearest = 0f;
 			foreach (Collider c in colliders) {
 				if (!c.Takes() || c.gameObject.layer == 2)
 					continue;
@@ -372,13 +348,11 @@ namespace UnityEngine {
 					exit = Mathf.Min(exit, t2);
 					miss = enter > exit;
 				}
-				if (miss || face < 0 || enter > distance || found && enter >= hitInfo.distance)
+				if (miss || face < 0 || enter > distance || found && enter >= nearest)
 					continue;
 				found = true;
 				hitInfo.collider = c;
-				hitInfo.distance = enter;
-				hitInfo.point = origin + dir * enter;
-				hitInfo.normal = With(Vector3.zero, face, Get(dir, face) > 0f ? -1f : 1f);
+				nearest = enter;
 			}
 			return found;
 		}
@@ -508,16 +482,6 @@ namespace UnityEngine {
 				return d;
 			float free = Mathf.Max(0f, gap - Skin);
 			return d > 0f ? free : -free;
-		}
-
-		internal static Vector3 ContactPoint(Bounds box, Bounds other, int axis, float d) {
-			Vector3 p = Vector3.zero;
-			for (int j = 0; j < 3; j++) {
-				float v = j == axis ? (d > 0f ? Get(box.max, j) : Get(box.min, j))
-					: (Mathf.Max(Get(box.min, j), Get(other.min, j)) + Mathf.Min(Get(box.max, j), Get(other.max, j))) * 0.5f;
-				p = With(p, j, v);
-			}
-			return p;
 		}
 
 		static bool Overlap(Bounds a, Bounds b) {
