@@ -9,10 +9,11 @@ public class BlockSpawnManager : MonoBehaviour
     public GameObject[] whiteBlocks;
 
     /// <summary>
-    /// Starts at the last index so the first call wraps to block 0. Both rows share this index, so
-    /// each call to either method advances it once.
+    /// Each row keeps its own index. Both start at the last index so a row's first call wraps to
+    /// block 0.
     /// </summary>
     int num = 10;
+    int whiteNum = 10;
 
     void Awake()
     {
@@ -39,16 +40,16 @@ public class BlockSpawnManager : MonoBehaviour
 
     public void SwitchWhiteBlocks() {
         
-        if(num!= 10){
-            num++;  
+        if(whiteNum!= 10){
+            whiteNum++;  
         }else{
-            num = 0;
+            whiteNum = 0;
         }
-        whiteBlocks[num].renderer.enabled = true;
-        whiteBlocks[num].collider.enabled = true;
+        whiteBlocks[whiteNum].renderer.enabled = true;
+        whiteBlocks[whiteNum].collider.enabled = true;
         
-        if(num !=0){
-            StartCoroutine( DisableBlock(whiteBlocks[num-1]) );
+        if(whiteNum !=0){
+            StartCoroutine( DisableBlock(whiteBlocks[whiteNum-1]) );
         }else{
             StartCoroutine( DisableBlock(whiteBlocks[10]) );
         }

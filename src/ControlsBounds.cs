@@ -25,7 +25,7 @@ public class ControlsBounds : MonoBehaviour {
 		}
 		
 		if (PlayerPrefs.HasKey("ControlsScaleX") && PlayerPrefs.HasKey("ControlsScaleY")) {
-			_transform.localScale = new Vector3(PlayerPrefs.GetFloat("ControlsScaleX"), PlayerPrefs.GetFloat("ControlsScaleY"), 0);
+			_transform.localScale = new Vector3(PlayerPrefs.GetFloat("ControlsScaleX"), PlayerPrefs.GetFloat("ControlsScaleY"), 1);
 		} else {
 			_transform.localScale = new Vector3(0.6f, 0.6f, 1);
 		}

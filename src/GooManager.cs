@@ -28,6 +28,8 @@ public class GooManager : MonoBehaviour
     #endregion
     #region CUSTOM_METHODS
     public void Reset() {
+        // Pending goo moves and the platform swap belong to the run that ended.
+        StopAllCoroutines();
         foreach(var _switch in switches) {
             _switch.Reset();
         }

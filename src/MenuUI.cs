@@ -82,7 +82,9 @@ public class MenuUI : MonoBehaviour {
 		}
 		menuPanels[0].transform.localPosition = Vector3.zero;
 		
-		UIManager.instance.menuAnchor.SetActive(true);
+		if (UIManager.instance != null) {
+			UIManager.instance.menuAnchor.SetActive(true);
+		}
 	}
 	
 	/// <summary>

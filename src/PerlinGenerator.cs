@@ -18,7 +18,7 @@ public class PerlinGenerator : LevelGenerator
 			float columnHeight = Mathf.PerlinNoise((float)x / (float)levelHeight, yOffset);
 			
 			// convert the normalised height to the row where this column's blocks start
-			int blocksHeight = (int)((columnHeight * levelHeight) - 2) + 1;
+			int blocksHeight = Math.Max((int)((columnHeight * levelHeight) - 2) + 1, 0);
 			
 			// place blocks in this column
 			for (int y = blocksHeight; y < levelHeight; y++)

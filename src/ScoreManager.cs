@@ -28,14 +28,10 @@ public class ScoreManager : MonoBehaviour
 		if(trackTime == true)
 		{
 			timer += Time.deltaTime;
-			// Rounds the running total to hundredths every frame, so the stored value always has
-			// at most two decimals, e.g. 12.3456 becomes 12.35.
-			timer = Mathf.Round(timer * 100f) / 100f;
 			
-			minutes = Mathf.Floor(timer / 60);
-			// Seconds keep their fraction here; the "00" format below rounds them, so 59.6 shows
-			// as "60".
-			seconds = timer % 60;
+			// Whole seconds are rounded before the split, so 59.6 shows as "01:00".
+			minutes = Mathf.Floor(Mathf.Round(timer) / 60);
+			seconds = Mathf.Round(timer) % 60;
 			
 			minString = minutes.ToString("00");
 			secString = seconds.ToString("00");
@@ -51,6 +47,9 @@ public class ScoreManager : MonoBehaviour
 	public void SubmitScore(int level)
 	{
 		trackTime = false;
+		// Rounds the stopped time to hundredths, so the stored value has at most two decimals,
+		// e.g. 12.3456 becomes 12.35.
+		timer = Mathf.Round(timer * 100f) / 100f;
 		timerLabel.enabled = false;
 		UIManager.instance.labelTime.text = "Time : " + minString + ":" + secString;
 		// Coin award is based on this run's time whether or not it beats the best.
@@ -67,9 +66,8 @@ public class ScoreManager : MonoBehaviour
 				UIManager.instance.labelBestTime.text = "Best Time : " + minString + ":" + secString;
 				
 				GameManager.instance.newBestTime = true;
-				// The cast binds before the multiply, so the fraction is dropped first: 12.75 s
-				// gives 12 * 10 = 120, not 127.
-				long reportTime = (long)timer * 10;
+				// Tenths of a second: 12.75 s gives 127.
+				long reportTime = (long)(timer * 10);
 				// Posts under GameManager's current level, not the level argument used for the
 				// PlayerPrefs keys.
 				SubmitToPlayServices(GameManager.instance.currentLevel, reportTime);
@@ -86,7 +84,7 @@ public class ScoreManager : MonoBehaviour
 			UIManager.instance.labelBestTime.text = "Best Time : " + minString + ":" + secString;
 			
 			GameManager.instance.newBestTime = true;
-			long reportTime = (long)timer * 10;
+			long reportTime = (long)(timer * 10);
 			SubmitToPlayServices(GameManager.instance.currentLevel, reportTime);
 		}
 	}

@@ -116,7 +116,8 @@ public class SnowBall : MonoBehaviour
 	IEnumerator DestroySnowball (float time)
 	{
 		yield return new WaitForSeconds(time);
-		gameObject.SetActive(false);
+		Destroy(particleFX.gameObject);
+		Destroy(gameObject);
 	}
 	
 	#endregion

@@ -29,16 +29,18 @@ public class HazardTests {
 	[Fact]
 	public void Bonus4TriggersSwapColoursLightTheSpawnerAndResetOnDeath() {
 		string[] shows = Shows(Play.Run(ToLevel + "25\nwait 0.5\nshow BlackTrigger\ntouch 0.9 800 320\nshow BlackTrigger\nshow WhiteBlock_0\n"
-			+ "wait 1\nshow SpawnBlack_0\nshow SpawnBlack_1\ntouch 3 160 320\nwait 3\nshow WhiteBlock_0\nshow BlackBlock_0\nshow WhiteTrigger_Touch\n"));
+			+ "wait 1\nshow SpawnBlack_0\nshow SpawnBlack_1\ntouch 0.8 800 320\nwait 1\nshow SpawnWhite_1\ntouch 3 160 320\nwait 3\nshow WhiteBlock_0\nshow BlackBlock_0\nshow WhiteTrigger_Touch\n"));
 		Assert.Contains("activeSelf=False", shows[1]);
 		Assert.Contains("activeSelf=True", shows[2]);
 		Assert.Contains("activeSelf=False", shows[3]);
 		Assert.Contains("BoxCollider (disabled), SpriteRenderer (disabled)", shows[4]);
 		Assert.Contains("BoxCollider, SpriteRenderer", shows[5]);
-		Assert.Contains("activeSelf=True", shows[6]);
-		Assert.Contains("activeSelf=False", shows[7]);
-		Assert.Contains("activeSelf=True", shows[8]);
-		Assert.DoesNotContain("(disabled)", shows[8]);
+		// The white row starts at its own block 0, not where the black row stopped.
+		Assert.Contains("BoxCollider, SpriteRenderer", shows[6]);
+		Assert.Contains("activeSelf=True", shows[7]);
+		Assert.Contains("activeSelf=False", shows[8]);
+		Assert.Contains("activeSelf=True", shows[9]);
+		Assert.DoesNotContain("(disabled)", shows[9]);
 	}
 
 	[Fact]

@@ -81,8 +81,9 @@ public class LateTests {
 
 	[Fact]
 	public void GooFollowsTheSwitchesAndADeathResetsIt() {
-		string output = Play.Run(Start + "load 40\nwait 1.2\ntouch 0.5 800 320\nwait 5.5\nshow Goo\ntouch 0.6 800 320\nwait 8\nshow Goo\n"
-			+ "touch 0.6 800 320\nwait 3\nshow Goo\ntouch 0.6 800 320\nwait 1.2\nshow GooPlatform_0\nshow HiddenPlatform\nshow HiddenMushroom\n"
+		const string switches = "load 40\nwait 1.2\ntouch 0.5 800 320\nwait 5.5\nshow Goo\ntouch 0.6 800 320\nwait 8\nshow Goo\n"
+			+ "touch 0.6 800 320\nwait 3\nshow Goo\ntouch 0.6 800 320\nwait 1.2\n";
+		string output = Play.Run(Start + switches + "show GooPlatform_0\nshow HiddenPlatform\nshow HiddenMushroom\n"
 			+ "wait 21.5\nshow\nshow Goo\nshow HiddenPlatform\nshow HiddenMushroom\nshow GooPlatform_0\n");
 		string[] goo = Lines(output, "Goo: at");
 		Assert.StartsWith("Goo: at (-15.00, -8.00", goo[0]);
@@ -97,6 +98,8 @@ public class LateTests {
 		Assert.Contains("activeSelf=True", platform[1]);
 		Assert.StartsWith("HiddenPlatform: at (10.00, -18.00", hidden[1]);
 		Assert.Contains("activeSelf=False", mushroom[1]);
+		// A death in the pit before the goo's last rise cancels that rise.
+		Assert.StartsWith("Goo: at (-15.00, -14.00", Lines(Play.Run(Start + switches + "touch 4 160 320\nwait 10\nshow Goo\n"), "Goo: at")[3]);
 	}
 
 	[Fact]

@@ -24,7 +24,7 @@ public class LevelTests {
 
 	[Fact]
 	public void SlotOneLoadsLevelOneWithHudTimerAndMusic() {
-		string[] shows = Play.Shows(Play.Run(ToMenu + "tap Button_Play\nwait 1.5\ntap Button_LoadLevel\nwait 0.1\nshow\nwait 1.7\nshow\nwait 1.2\nshow\n"));
+		string[] shows = Play.Shows(Play.Run(ToMenu + "tap Button_Play\nwait 1.5\ntap Button_LoadLevel\nwait 0.1\nshow\nwait 1.7\nshow\nwait 1.2\nshow\nwait 1\nshow\n"));
 		Assert.Contains("panels: Panel_LevelSelect scale 0.36", shows[1]);
 		Assert.Contains("scene 2 Level1", shows[2]);
 		Assert.Contains("labels: Label_Coins \"x0\"\n", shows[2]);
@@ -34,6 +34,7 @@ public class LevelTests {
 		Assert.Matches(@"music: \w+_World1 volume 1.00 playing", shows[2]);
 		Assert.Contains("labels: Label_Coins \"x0\" | Label_Timer \"00:00\"\nsprites: Sprite_Clock [Clock] | Button_Pause [Pause]\n", shows[3]);
 		Assert.Matches(@"timer 0\.[1-9]\d tracking=True", shows[3]);
+		Assert.InRange(Timer(shows[4]) - Timer(shows[3]), 0.99f, 1.01f);
 	}
 
 	[Fact]
@@ -91,7 +92,7 @@ public class LevelTests {
 
 	[Fact]
 	public void FinishSavesBestTimeAndMedalAndItsButtonsGoOn() {
-		string output = Play.Run(ToLevel1 + ToFinish + "wait 1.2\ntouch 1 800 300\nwait 1\nshow\nwait 4.5\nshow\ntap Button_RestartComplete\nwait 4.2\nshow\n"
+		string output = Play.Run(ToLevel1 + ToFinish + "wait 5.2\ntouch 1 800 300\nwait 1\nshow\nwait 4.5\nshow\ntap Button_RestartComplete\nwait 4.2\nshow\n"
 			+ ToFinish + "wait 10\n" + Finish + "show\ntap Button_MenuComplete\nwait 4\ntap Button_Play\nwait 1.5\nshow\n"
 			+ "tap Button_BackToMainMenu\nwait 1.5\ntap Button_Leaderboards\n"
 			+ Slot1 + ToFinish + Finish + "show\ntap Button_NextLevel\nwait 2.5\nshow\n");
@@ -99,17 +100,17 @@ public class LevelTests {
 		Assert.Contains("animation 25 canControl=False moving=True", shows[1]);
 		Assert.Contains("roar (pitch 1, volume 1)\n", shows[1]);
 		Assert.True(At(shows[1])[0] < -35, shows[1]);
-		Assert.Contains("labels: Label_Time \"Time : 00:19\" | Label_BestTime \"Best Time : 00:19\"", shows[2]);
+		Assert.Contains("labels: Label_Time \"Time : 00:20\" | Label_BestTime \"Best Time : 00:20\"", shows[2]);
 		Assert.Contains("sprites: Button_RestartComplete [Restart] | Button_MenuComplete [Menu] | Button_NextLevel [Next]", shows[2]);
-		// Level 2's limits are 18 s for gold and 25 s for silver: 18.7 s earns silver, 17.4 s (below) gold.
-		Assert.Matches(@"BestTime2=00:19, Coin_2=Silver, .*LevelComplete1=1, ScoreLevel2=18\.7, Tutorial2=1", shows[2]);
-		Assert.Contains("[Play Games] score 180 submitted to YOUR_LEADERBOARD_ID_LEVEL_2", output);
+		// Level 2's limits are 18 s for gold and 25 s for silver: 19.58 s earns silver, 14.5 s (below) gold.
+		Assert.Matches(@"BestTime2=00:20, Coin_2=Silver, .*LevelComplete1=1, ScoreLevel2=19\.58, Tutorial2=1", shows[2]);
+		Assert.Contains("[Play Games] score 195 submitted to YOUR_LEADERBOARD_ID_LEVEL_2", output);
 		Assert.Matches("scene 2 Level1(.|\n)*Label_Coins \"x0\"", shows[3]);
-		Assert.Contains("labels: Label_Time \"Time : 00:29\" | Label_BestTime \"Best Time : 00:19\"", shows[4]);
-		Assert.Matches(@"BestTime2=00:19, Coin_2=Silver, .*ScoreLevel2=18\.7,", shows[4]);
+		Assert.Contains("labels: Label_Time \"Time : 00:24\" | Label_BestTime \"Best Time : 00:20\"", shows[4]);
+		Assert.Matches(@"BestTime2=00:20, Coin_2=Silver, .*ScoreLevel2=19\.58,", shows[4]);
 		Assert.Contains("slots: 1: \"1.1\" open medal Silver | 2: \"1.2\" open | 3: \"1.3\" locked", shows[5]);
-		Assert.Contains("[Play Games]   YOUR_LEADERBOARD_ID_LEVEL_2: 180", output);
-		Assert.Matches(@"BestTime2=00:17, Coin_2=Gold, .*ScoreLevel2=17\.\d+,", shows[6]);
+		Assert.Contains("[Play Games]   YOUR_LEADERBOARD_ID_LEVEL_2: 195", output);
+		Assert.Matches(@"BestTime2=00:14, Coin_2=Gold, .*ScoreLevel2=14\.5,", shows[6]);
 		Assert.Contains("scene 3 Level2", shows[7]);
 	}
 
@@ -164,7 +165,7 @@ public class LevelTests {
 		Assert.Contains("Button_UnPause [Play]", shows[6]);
 		Assert.Matches(@"ControlsScaleX=0\.50\d*, ControlsScaleY=0\.50\d*, ControlsSizeX=260, ControlsSizeY=140", shows[6]);
 		Assert.Contains("local (0.00, 0.00, 0.00)", shows[7]);
-		Assert.Contains("local (260.00, 140.00, 0.00) scale (0.50, 0.50,", Play.Run(ToLevel1 + "show Controls\n", prefs));
+		Assert.Contains("local (260.00, 140.00, 0.00) scale (0.50, 0.50, 1.00)", Play.Run(ToLevel1 + "show Controls\n", prefs));
 	}
 
 	[Fact]
