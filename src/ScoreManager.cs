@@ -30,8 +30,9 @@ public class ScoreManager : MonoBehaviour
 			timer += Time.deltaTime;
 			
 			// Whole seconds are rounded before the split, so 59.6 shows as "01:00".
-			minutes = Mathf.Floor(Mathf.Round(timer) / 60);
-			seconds = Mathf.Round(timer) % 60;
+			float wholeSeconds = Mathf.Round(timer);
+			minutes = Mathf.Floor(wholeSeconds / 60);
+			seconds = wholeSeconds % 60;
 			
 			minString = minutes.ToString("00");
 			secString = seconds.ToString("00");
