@@ -12,7 +12,7 @@ public class BlockSpawnManager : MonoBehaviour
     /// Each row keeps its own index. Both start at the last index so a row's first call wraps to
     /// block 0.
     /// </summary>
-    int num = 10;
+    int blackNum = 10;
     int whiteNum = 10;
 
     void Awake()
@@ -22,16 +22,16 @@ public class BlockSpawnManager : MonoBehaviour
 
     public void SwitchBlackBlocks() {
         
-        if(num!= 10){
-            num++;  
+        if(blackNum!= 10){
+            blackNum++;  
         }else{
-            num = 0;
+            blackNum = 0;
         }
-        blackBlocks[num].renderer.enabled = true;
-        blackBlocks[num].collider.enabled = true;
+        blackBlocks[blackNum].renderer.enabled = true;
+        blackBlocks[blackNum].collider.enabled = true;
         
-        if(num !=0){
-            StartCoroutine( DisableBlock(blackBlocks[num-1]) );
+        if(blackNum !=0){
+            StartCoroutine( DisableBlock(blackBlocks[blackNum-1]) );
         }else{
             // Block 0 follows index 10, so each row needs at least eleven entries.
             StartCoroutine( DisableBlock(blackBlocks[10]) );

@@ -14,7 +14,7 @@ public class LavaTexture : MonoBehaviour
 	
 	#region PRIVATE MEMBERS
 	
-	Renderer r;
+	Renderer _renderer;
 	
 	float timer = 0f;
 	
@@ -24,7 +24,7 @@ public class LavaTexture : MonoBehaviour
 
 	void Awake()
 	{
-		r = renderer;
+		_renderer = renderer;
 	}
 	
 	void LateUpdate()
@@ -34,10 +34,10 @@ public class LavaTexture : MonoBehaviour
 		// textures needs two entries. Texture 0 shows for the first switchTime seconds, then
 		// texture 1 until maxTime; with the defaults that is 0.25 s each.
 		if(timer < switchTime){
-			r.material.mainTexture = textures[0];
+			_renderer.material.mainTexture = textures[0];
 		}
 		else{
-			r.material.mainTexture = textures[1];
+			_renderer.material.mainTexture = textures[1];
 		}
 		
 		if(timer > maxTime){

@@ -31,7 +31,7 @@ public class MirrorManager : MonoBehaviour {
 	public void Reset () {
 
         GetComponent<Collider>().enabled = true;
-        foreach (GameObject gameObject in hiddenAssets) gameObject.SetActive(false);
+        foreach (GameObject asset in hiddenAssets) asset.SetActive(false);
         foreach (HallowSwitch hallowSwitch in switches) hallowSwitch.gameObject.SetActive(false);
         hiddenPig.SetActive(false);
         count = 0;
@@ -64,7 +64,7 @@ public class MirrorManager : MonoBehaviour {
             hiddenAssets[1].transform.position = new Vector3(-100f, 10f, 0.5f);
             hiddenAssets[2].transform.position = new Vector3(-100f, 14f, 0.5f);
             hiddenAssets[3].transform.position = new Vector3(-39.5f, -20f, 0.5f);
-            foreach (GameObject gameObject in hiddenAssets) gameObject.SetActive(true);
+            foreach (GameObject asset in hiddenAssets) asset.SetActive(true);
 
             float camStartDistance = Camera.main.orthographicSize;
             // Doubling the orthographic size doubles the visible area, for example 5 becomes 10.
@@ -386,7 +386,7 @@ public class MirrorManager : MonoBehaviour {
                 foreach (GameObject fireball in fireballs) fireball.SetActive(false);
                 // The assets are reactivated so the exit slide can be seen; their positions are
                 // still the ones the reveal left them at.
-                foreach (GameObject gameObject in hiddenAssets) gameObject.SetActive(true);
+                foreach (GameObject asset in hiddenAssets) asset.SetActive(true);
 
                 float camStartDistance = Camera.main.orthographicSize;
                 float camEndDistance = Camera.main.orthographicSize * 2f;
@@ -435,7 +435,7 @@ public class MirrorManager : MonoBehaviour {
                 
                 // Deactivating only after the slides keeps the assets visible while they move
                 // away; the ending platforms then take their place.
-                foreach (GameObject gameObject in hiddenAssets) gameObject.SetActive(false);
+                foreach (GameObject asset in hiddenAssets) asset.SetActive(false);
                 endingPlatforms.SetActive(true);
                 PlayerController.instance.canControl = true;
                 // The camera goes back to the player here; stages 1 to 3 keep it on cameraTarget.
