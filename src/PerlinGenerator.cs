@@ -15,7 +15,7 @@ public class PerlinGenerator : LevelGenerator
 		for (int x = 0; x < levelWidth; x++)
 		{
 			// calculate this column's normalised height (0-1)
-			float columnHeight = Mathf.PerlinNoise((float)x / (float)levelHeight, yOffset);
+			float columnHeight = Mathf.PerlinNoise((float)x / levelHeight, yOffset);
 			
 			// convert the normalised height to the row where this column's blocks start
 			int blocksHeight = Math.Max((int)((columnHeight * levelHeight) - 2) + 1, 0);

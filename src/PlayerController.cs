@@ -823,14 +823,14 @@ public class PlayerController : MonoBehaviour {
 				}
 			}
 		}
-		var stMov = speedSmoothing * Time.deltaTime;
+		var smoothing = speedSmoothing * Time.deltaTime;
 		// Target speed is |h| clamped to 1, times walkSpeed, so full input gives 5 units per
 		// second.
-		var tStMov = Mathf.Min(Mathf.Abs (h), 1.0f);
-		tStMov *= walkSpeed;
+		var targetSpeed = Mathf.Min(Mathf.Abs (h), 1.0f);
+		targetSpeed *= walkSpeed;
 		
-		speed = Mathf.Lerp (speed, tStMov, stMov); 
-		speed = tStMov;
+		speed = Mathf.Lerp (speed, targetSpeed, smoothing); 
+		speed = targetSpeed;
 		
 		hangTime = 0.0f;
 		
@@ -1102,10 +1102,9 @@ public class PlayerController : MonoBehaviour {
 	
 	void FixedUpdate () {
 	    if (canControl) {
-		    var y = _transform.position.y;
 		    // Z is pinned to 0 every physics step, keeping the hero on the 2D plane while
 		    // controllable.
-		    _transform.position = new Vector3 (_transform.position.x, y, 0);
+		    _transform.position = new Vector3 (_transform.position.x, _transform.position.y, 0);
 	    }
 	}
 	
@@ -1171,9 +1170,9 @@ public class PlayerController : MonoBehaviour {
 				wallJumpingLeft = false;
 				wallJumpingRight = false;
 				if (jumping) {
-					Vector3 tmp = direction * speed + inAirVelocity;
-					if (tmp.sqrMagnitude > 0.01f) {
-						direction = tmp.normalized;
+					Vector3 landingMotion = direction * speed + inAirVelocity;
+					if (landingMotion.sqrMagnitude > 0.01f) {
+						direction = landingMotion.normalized;
 					}
 					waterEnter = false;
 					jumping = false;
